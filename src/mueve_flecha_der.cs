@@ -1,0 +1,50 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// Bounces the arrow from its start x up to 20 units right and back, in steps of 0.3 per frame.
+/// Speed therefore depends on frame rate, about 67 frames each way.
+/// </summary>
+public class mueve_flecha_der : MonoBehaviour {
+
+
+    bool mueve_derecha;
+
+    float pos_ini;
+
+    
+    // Use this for initialization
+    void Start () {
+        // Recorded once, so the bounce stays relative to the layout position at start.
+        pos_ini = (gameObject.GetComponent<RectTransform>()).localPosition.x;
+
+        mueve_derecha = true;
+    }
+	
+	// Update is called once per frame
+	void Update () {
+        if (mueve_derecha)
+        {
+            if ((gameObject.GetComponent<RectTransform>()).localPosition.x < pos_ini + 20.0f)
+            {
+                (gameObject.GetComponent<RectTransform>()).Translate(0.3f, 0, 0);
+            }
+            else
+            {
+                mueve_derecha = false;
+            }
+        }
+        else {
+            if ((gameObject.GetComponent<RectTransform>()).localPosition.x > pos_ini)
+            {
+                (gameObject.GetComponent<RectTransform>()).Translate(-0.3f, 0, 0);
+            }
+            else
+            {
+                mueve_derecha = true;
+            }
+        }
+
+    }
+}
