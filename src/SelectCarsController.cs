@@ -461,7 +461,7 @@ public class SelectCarsController : MonoBehaviour, AdMobVideoRewardScript.IAdMob
                 cosas_rotando.SetActive(true);
 
                 moneyActual = moneyActual + 100;
-                PlayerPrefs.SetInt("dineroFull", moneyActual);
+                PlayerPrefs.SetInt("moneyActual", moneyActual);
                 dinerito.text = moneyActual + "";
             }
         }
@@ -515,7 +515,7 @@ public class SelectCarsController : MonoBehaviour, AdMobVideoRewardScript.IAdMob
         emergente_unlock.SetActive(false);
         emergente_insuficiente.SetActive(false);
         moneyActual = moneyActual + 100;
-        PlayerPrefs.SetInt("dineroFull", moneyActual);
+        PlayerPrefs.SetInt("moneyActual", moneyActual);
         dinerito.text = moneyActual + "";
     }
 
