@@ -102,8 +102,8 @@ public class SettsController : MonoBehaviour {
 			vib_act = true;
 		}
 
-        // The test buzz checks the saved GlobalVars.vib, not the toggle just changed.
-        if (GlobalVars.vib == true)
+        // The test buzz follows the toggle just changed, so it buzzes only when switched on.
+        if (vib_act == true)
         {
             Vibration.Vibrate(100);
         }	
