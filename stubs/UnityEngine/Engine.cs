@@ -129,22 +129,16 @@ namespace UnityEngine
         }
 
         /// <summary>The player's vehicle bumps into another object: both get OnCollisionEnter.</summary>
-        public static void Hit(GameObject otro)
-        {
-            var jugador = GameObject.FindGameObjectWithTag("Player");
-            foreach (var (a, b) in new[] { (jugador, otro), (otro, jugador) })
-            {
-                foreach (var s in a.GetComponents<MonoBehaviour>()) Send(s, "OnCollisionEnter", new Collision { gameObject = b });
-            }
-        }
+        public static void Hit(GameObject otro) => Touch(otro, "OnCollisionEnter", b => new Collision { gameObject = b });
 
-        static void Touch(GameObject zona, string mensaje)
+        /// <summary>Sends the message to the scripts of the object and of the player's vehicle, each about the other.</summary>
+        static void Touch(GameObject otro, string mensaje, Func<GameObject, object> sobre = null)
         {
             var jugador = GameObject.FindGameObjectWithTag("Player");
-            if (jugador is null || !zona.activeInHierarchy) return;
-            foreach (var (a, b) in new[] { (zona, jugador), (jugador, zona) })
+            if (jugador is null || !otro.activeInHierarchy) return;
+            foreach (var (a, b) in new[] { (otro, jugador), (jugador, otro) })
             {
-                foreach (var s in a.GetComponents<MonoBehaviour>()) Send(s, mensaje, b.GetComponent<Collider>());
+                foreach (var s in a.GetComponents<MonoBehaviour>()) Send(s, mensaje, sobre == null ? b.GetComponent<Collider>() : sobre(b));
             }
         }
 
