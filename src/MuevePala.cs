@@ -23,6 +23,11 @@ public class MuevePala : MonoBehaviour
     public ParticleSystem chispa3;
     public AudioSource radial;
     public AudioSource rotura;
+    /// <summary>
+    /// Makes sure the cut sequence starts only once per cut. It is cleared when the sequence
+    /// finishes.
+    /// </summary>
+    bool ha_pasado;
 
     void Start()
     {
@@ -69,10 +74,13 @@ public class MuevePala : MonoBehaviour
             if (this.gameObject.transform.localPosition.y > 0){
                // Moves 0.04 units per frame, so going from 7.5 down to 0 takes about 188 frames.
                this.gameObject.transform.Translate(0, -0.04f, 0);
-               reproduce_sonido(radial);
-               StartCoroutine(suena_rocas());
+               if (!radial.isPlaying){
+                   reproduce_sonido(radial);
+               }
             }          
-            else {
+            else if (!ha_pasado) {
+                ha_pasado = true;
+                StartCoroutine(suena_rocas());
                 StartCoroutine(chisporroteandop());
             }
         }
@@ -154,6 +162,7 @@ public class MuevePala : MonoBehaviour
             piedris4.SetActive(false);
             piedris5.SetActive(false);
         }
+        ha_pasado = false;
 	}
     /// <summary>
     /// Restarts the clip from the beginning if it is already playing. Does nothing while

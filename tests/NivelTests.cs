@@ -65,7 +65,7 @@ public class NivelTests
         Corta();
         Assert.Equal("1", Muestra("texto_rocas_faltantes"));
         Assert.InRange(Array.FindIndex(Script<GameController>().zona_corte, z => z.activeSelf), 12, 16);
-        Espera(16);
+        Espera(10);
         Assert.Equal((true, false, 1), (Visible("pedrulo"), Visible("piedris1"), GlobalVars.parte_juego));
         Corta();
         Assert.Equal("0", Muestra("texto_rocas_faltantes"));
