@@ -22,9 +22,9 @@ public class AparcamientoController : MonoBehaviour {
             {
                 Vibration.Vibrate(100);
             }
-        }
 
-        bt_accion.interactable = true;
+            bt_accion.interactable = true;
+        }
 
     }
 
@@ -33,9 +33,8 @@ public class AparcamientoController : MonoBehaviour {
             contadorTrigger = 0;
             GetComponent<MeshRenderer>().material.mainTexture = rojo;
             GlobalVars.ha_pasado_trigger = false;
+            bt_accion.interactable = false;
         }
-
-        bt_accion.interactable = false;
     }
 
 
