@@ -214,6 +214,7 @@ public class SelectCarsController : MonoBehaviour, AdMobVideoRewardScript.IAdMob
             {
                 emergente_unlock.SetActive(false);
                 emergente_insuficiente.SetActive(false);
+                cosas_rotando.SetActive(true);
             } else if (!emergente_unlock.activeInHierarchy && !emergente_insuficiente.activeInHierarchy)
             {
                 onBack();
@@ -232,8 +233,8 @@ public class SelectCarsController : MonoBehaviour, AdMobVideoRewardScript.IAdMob
     }
 
 	/// <summary>
-	/// ha_pulsado makes the scene load run once, however many times back is pressed. After that
-	/// OnGO also does nothing.
+	/// ha_pulsado makes the scene load run once, however many times back or OK is pressed. After
+	/// either, both do nothing.
 	/// </summary>
 	public void onBack(){
         if (!ha_pulsado)
@@ -255,6 +256,7 @@ public class SelectCarsController : MonoBehaviour, AdMobVideoRewardScript.IAdMob
             {
                 if (!ha_pulsado)
                 {
+                    ha_pulsado = true;
                     // Stored in GlobalVars so the later scenes and the next visit here see the
                     // choice.
                     GlobalVars.camionElegido = 1;
@@ -272,6 +274,7 @@ public class SelectCarsController : MonoBehaviour, AdMobVideoRewardScript.IAdMob
             {
                 if (!ha_pulsado)
                 {
+                    ha_pulsado = true;
                     GlobalVars.camionElegido = 2;
                     SceneManager.LoadSceneAsync("SelectNivel");
                 }
@@ -287,6 +290,7 @@ public class SelectCarsController : MonoBehaviour, AdMobVideoRewardScript.IAdMob
             {
                 if (!ha_pulsado)
                 {
+                    ha_pulsado = true;
                     GlobalVars.camionElegido = 3;
                     SceneManager.LoadSceneAsync("SelectNivel");
                 }
@@ -302,6 +306,7 @@ public class SelectCarsController : MonoBehaviour, AdMobVideoRewardScript.IAdMob
             {
                 if (!ha_pulsado)
                 {
+                    ha_pulsado = true;
                     GlobalVars.camionElegido = 4;
                     SceneManager.LoadSceneAsync("SelectNivel");
                 }

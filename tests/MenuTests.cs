@@ -127,7 +127,7 @@ public class MenuTests
         Pulsa(Script<SelectCarsController>().OnDer);
         Pulsa(Script<SelectCarsController>().OnTapUnlock);
         Atras();
-        Assert.Equal(("SelectCars", false), (Escena, Visible("emergente_unlock")));
+        Assert.Equal(("SelectCars", false, true), (Escena, Visible("emergente_unlock"), Visible("cosas_rotando")));
         Atras();
         Assert.Equal("Menu", Escena);
     }
