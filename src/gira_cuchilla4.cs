@@ -3,11 +3,11 @@ using UnityEngine;
 public class gira_cuchilla4 : MonoBehaviour
 {
 
-	private Transform coche_selecc;
+	private Transform cuchilla;
 
 	void Start()
 	{
-		coche_selecc = this.gameObject.transform;
+		cuchilla = this.gameObject.transform;
 	}
 
 
@@ -19,6 +19,6 @@ public class gira_cuchilla4 : MonoBehaviour
 	void rotacion()
 	{
 		// Turns -8.7 degrees about Z every frame, so the speed depends on the frame rate.
-		coche_selecc.Rotate(new Vector3(0f, 0f, -8.7f));
+		cuchilla.Rotate(new Vector3(0f, 0f, -8.7f));
 	}
 }
