@@ -9,7 +9,7 @@ using UnityEngine.UI;
 public class mueve_flecha_izq : MonoBehaviour {
 
 
-    bool mueve_derecha;
+    bool mueve_izquierda;
 
     float pos_ini;
 
@@ -19,12 +19,12 @@ public class mueve_flecha_izq : MonoBehaviour {
         // Recorded once, so the bounce stays relative to the layout position at start.
         pos_ini = (gameObject.GetComponent<RectTransform>()).localPosition.x;
 
-        mueve_derecha = true;
+        mueve_izquierda = true;
     }
 	
 	// Update is called once per frame
 	void Update () {
-        if (mueve_derecha)
+        if (mueve_izquierda)
         {
             if ((gameObject.GetComponent<RectTransform>()).localPosition.x > pos_ini - 20.0f)
             {
@@ -32,7 +32,7 @@ public class mueve_flecha_izq : MonoBehaviour {
             }
             else
             {
-                mueve_derecha = false;
+                mueve_izquierda = false;
             }
         }
         else {
@@ -42,7 +42,7 @@ public class mueve_flecha_izq : MonoBehaviour {
             }
             else
             {
-                mueve_derecha = true;
+                mueve_izquierda = true;
             }
         }
 
